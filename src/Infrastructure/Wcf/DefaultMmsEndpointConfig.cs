@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+using System.ServiceModel.Description;
+using System.ServiceModel.Security;
+using Binding = System.ServiceModel.Channels.Binding;
+
+namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf;
+
+public class DefaultMmsEndpointConfig : IEndpointConfig
+{
+    public DefaultMmsEndpointConfig()
+    {
+        var credentials = new ClientCredentials();
+        credentials.ServiceCertificate.Authentication.RevocationMode = X509RevocationMode.NoCheck;
+        credentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.None;
+
+        EndpointBehavior = credentials;
+    }
+
+    public IEndpointBehavior EndpointBehavior { get; private set; }
+
+    public Binding CreateBinding(bool streamed = false, double sendReceiveTimeoutInMinutes = 5)
+    {
+        // net.tcp - client is connecting
+        var binding = new SecureTcpBinding(streamed, TimeSpan.FromMinutes(sendReceiveTimeoutInMinutes));
+        return binding;
+    }
+
+    public EndpointAddress CreateEndpointAddressWithEndpointElementAsTemplate(string serviceHostNameOrIp, string endpointElementName, int port)
+    {
+        if (string.IsNullOrWhiteSpace(serviceHostNameOrIp))
+        {
+            throw new ArgumentNullException(nameof(serviceHostNameOrIp));
+        }
+
+        var channelEndpointElement = GetChannelEndPointElement(endpointElementName);
+
+        return new EndpointAddress(GetHostUri(channelEndpointElement, serviceHostNameOrIp, port), EndpointIdentity.CreateDnsIdentity(channelEndpointElement.Identity.Dns.Value));
+    }
+
+
+    private static ChannelEndpointElement GetChannelEndPointElement(string endpointName)
+    {
+        if (System.Configuration.ConfigurationManager.GetSection("system.serviceModel/client") is not ClientSection clientSection)
+        {
+            return null;
+        }
+
+        return clientSection.Endpoints.Cast<ChannelEndpointElement>().Single(endpoint => endpoint.Name.Equals(endpointName, StringComparison.Ordinal));
+    }
+
+    private static Uri GetHostUri(ChannelEndpointElement channelEndpointElement, string hostNameOrAddress, int port)
+    {
+        const int portChild = 7182;
+        if (port == -1)
+        {
+            port = portChild;
+        }
+
+        return new UriBuilder(channelEndpointElement.Address.AbsoluteUri) { Host = hostNameOrAddress, Port = port }.Uri;
+    }
+}
