@@ -19,7 +19,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher
         public MainWindow()
         {
             InitializeComponent();
-            ((App)Current).WindowSettings.Register(this);
+            ((App)Application.Current).WindowSettings.Register(this);
         }
 
         /// <summary>

@@ -8,13 +8,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
-using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Attributes;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messaging;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messages;
-using Dalnolio.AntiVirus.Business.AdminLauncher.Models.OperationContracts;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Resources;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Services;
-using Dalnolio.AntiVirus.Business.AdminLauncher.Utilities.Security;
 
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 {

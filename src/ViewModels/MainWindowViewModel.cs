@@ -14,7 +14,6 @@ using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messages;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messaging;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
-using Dalnolio.AntiVirus.Business.AdminLauncher.Properties;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Resources;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Services;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Utilities.Trace;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
-using Dalnolio.AntiVirus.Business.AdminLauncher.Models.OperationContracts;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Resources;
 

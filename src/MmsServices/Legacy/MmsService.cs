@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
 
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy
 {
@@ -368,5 +369,284 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy
                 this.TenantIdField = value;
             }
         }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "GetMmsInfoResultContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class GetMmsInfoResultContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [OptionalField]
+        private string MmsVersionField;
+
+        [OptionalField]
+        private string AdminUpdateVersionField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+
+        [DataMember]
+        public string MmsVersion
+        {
+            get
+            {
+                return this.MmsVersionField;
+            }
+            set
+            {
+                this.MmsVersionField = value;
+            }
+        }
+
+        [DataMember(Order = 1)]
+        public string AdminUpdateVersion
+        {
+            get
+            {
+                return this.AdminUpdateVersionField;
+            }
+            set
+            {
+                this.AdminUpdateVersionField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "GetServerStateParamContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class GetServerStateParamContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "GetUpdateFileListParamContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class GetUpdateFileListParamContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [OptionalField]
+        private ClientType TypeField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+
+        [DataMember]
+        public ClientType Type
+        {
+            get
+            {
+                return this.TypeField;
+            }
+            set
+            {
+                this.TypeField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "GetUpdateFileListResultContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class GetUpdateFileListResultContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [OptionalField]
+        private string[] FilesField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+
+        [DataMember]
+        public string[] Files
+        {
+            get
+            {
+                return this.FilesField;
+            }
+            set
+            {
+                this.FilesField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "GetUpdateFileParamContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class GetUpdateFileParamContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [OptionalField]
+        private ClientType TypeField;
+
+        [OptionalField]
+        private string FileNameField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+
+        [DataMember]
+        public ClientType Type
+        {
+            get
+            {
+                return this.TypeField;
+            }
+            set
+            {
+                this.TypeField = value;
+            }
+        }
+
+        [DataMember(Order = 1)]
+        public string FileName
+        {
+            get
+            {
+                return this.FileNameField;
+            }
+            set
+            {
+                this.FileNameField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "DataItem", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class DataItem : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "MapItemContract", Namespace = "http://contracts.dalnolio.de/mms")]
+    [Serializable]
+    [DebuggerStepThrough]
+    public class MapItemContract : IExtensibleDataObject
+    {
+        [NonSerialized]
+        private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
+
+        [Browsable(false)]
+        public System.Runtime.Serialization.ExtensionDataObject ExtensionData
+        {
+            get
+            {
+                return this.extensionDataField;
+            }
+            set
+            {
+                this.extensionDataField = value;
+            }
+        }
+    }
+
+    [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
+    [DataContract(Name = "ClientType", Namespace = "http://contracts.dalnolio.de/mms")]
+    public enum ClientType : int
+    {
+        [EnumMember]
+        Admin = 0,
+    }
+
+    [GeneratedCode("System.ServiceModel", "4.0.0.0")]
+    [ServiceContract(Namespace = "http://services.dalnolio.de/mms/admin", ConfigurationName = "MmsServiceAdmin")]
+    public interface MmsServiceAdmin
+    {
+        [OperationContract(Action = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetMmsInfo", ReplyAction = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetMmsInfoResponse")]
+        GetMmsInfoResultContract GetMmsInfo();
+
+        [OperationContract(Action = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetServerState", ReplyAction = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetServerStateResponse")]
+        ServerStateDataContract GetServerState(GetServerStateParamContract param);
+
+        [OperationContract(Action = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetUpdateFileList", ReplyAction = "http://services.dalnolio.de/mms/admin/MmsServiceAdmin/GetUpdateFileListResponse")]
+        GetUpdateFileListResultContract GetUpdateFileList(GetUpdateFileListParamContract param);
     }
 }

@@ -1,5 +1,72 @@
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://services.dalnolio.de/mms/admin/file", ConfigurationName="MmsFileServiceAdmin")]
+    public interface MmsFileServiceAdmin {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialExport", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialExportResponse")]
+        Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialExportResult DbPartialExport(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialExportParam request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialExport", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialExportResponse")]
+        System.Threading.Tasks.Task<Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialExportResult> DbPartialExportAsync(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialExportParam request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialImport", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialImportResponse")]
+        Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialImportResult DbPartialImport(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialImportParam request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialImport", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/DbPartialImportResponse")]
+        System.Threading.Tasks.Task<Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialImportResult> DbPartialImportAsync(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.DbPartialImportParam request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetLocalFile", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetLocalFileResponse")]
+        System.IO.Stream GetLocalFile(string fileName);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetLocalFile", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetLocalFileResponse")]
+        System.Threading.Tasks.Task<System.IO.Stream> GetLocalFileAsync(string fileName);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetUpdateFile", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetUpdateFileResponse")]
+        System.IO.Stream GetUpdateFile(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.GetUpdateFileParamContract param);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetUpdateFile", ReplyAction="http://services.dalnolio.de/mms/admin/file/MmsFileServiceAdmin/GetUpdateFileResponse")]
+        System.Threading.Tasks.Task<System.IO.Stream> GetUpdateFileAsync(Dalnolio.AntiVirus.Business.AdminLauncher.MmsServices.Legacy.GetUpdateFileParamContract param);
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="DbPartialExportParamContract", WrapperNamespace="http://contracts.dalnolio.de/mms", IsWrapped=true)]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public class DbPartialExportParam {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://services.dalnolio.de/mms/admin/file")]
+        public int ExportType;
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://services.dalnolio.de/mms/admin/file")]
+        public int NetgroupId;
+        
+        public DbPartialExportParam() {
+        }
+        
+        public DbPartialExportParam(int ExportType, int NetgroupId) {
+            this.ExportType = ExportType;
+            this.NetgroupId = NetgroupId;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="DbPartialExportResultContract", WrapperNamespace="http://contracts.dalnolio.de/mms", IsWrapped=true)]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public class DbPartialExportResult {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://services.dalnolio.de/mms/admin/file", Order=0)]
+        public System.IO.Stream File;
+        
+        public DbPartialExportResult() {
+        }
+        
+        public DbPartialExportResult(System.IO.Stream File) {
+            this.File = File;
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
     [System.ServiceModel.MessageContractAttribute(WrapperName="DbPartialImportParamContract", WrapperNamespace="http://contracts.dalnolio.de/mms", IsWrapped=true)]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
