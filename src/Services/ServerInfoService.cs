@@ -129,7 +129,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Services
                     ServerName = serverHostNameOrIp,
                     ServerPort = port,
                     InternalServerVersion = string.Empty,
-                    ServerState = MmsProgress.Error,
+                    ServerState = MmsProgress.NoConnection,
                     Error = ResHelper<Res>.Get("LauncherView.NoConnectionToServer")
                 };
                 _log.ErrorException($"Failed to call MMS-WCF Service for {serverHostNameOrIp}", ex);
