@@ -36,6 +36,7 @@ namespace AdminLauncher.Tests
             var mapperConfiguration = new MapperConfiguration(mc => { mc.AddProfile<ModelMapperProfile>(); });
             Container.RegisterInstance(mapperConfiguration.CreateMapper(), new SingletonLifetimeManager());
             Container.RegisterType<ILog, Log>();
+            // Starts from no list file and no downloads, whatever an earlier run left.
             Dispose();
         }
 
