@@ -31,8 +31,14 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure
             if (task != null)
             {
                 IsRunning = true;
-                await task.ConfigureAwait(true);
-                IsRunning = false;
+                try
+                {
+                    await task.ConfigureAwait(true);
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
         }
 
@@ -73,8 +79,14 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure
             if (task != null)
             {
                 IsRunning = true;
-                await task.ConfigureAwait(true);
-                IsRunning = false;
+                try
+                {
+                    await task.ConfigureAwait(true);
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
         }
     }

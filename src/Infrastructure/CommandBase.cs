@@ -23,7 +23,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure
 
         public virtual void RaiseCanExecuteChanged()
         {
-            RaisePropertyChanged("CanExecute");
+            RaisePropertyChanged(nameof(CanExecuteProperty));
             CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 

@@ -69,19 +69,22 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
             //http://support.microsoft.com/default.aspx/kb/979728
             //http://support.microsoft.com/default.aspx/kb/979728
 
-            if (collection != null)
+            lock (_threadsafelock)
             {
-                // Each item removes only its first equal entry; duplicates need to be listed
-                // again. Runs without the lock, unlike ReplaceRange.
-                foreach (var item in collection)
+                if (collection != null)
                 {
-                    Items.Remove(item);
+                    // Each item removes only its first equal entry; duplicates need to be listed
+                    // again.
+                    foreach (var item in collection)
+                    {
+                        Items.Remove(item);
+                    }
                 }
-            }
-            
 
-            // Raised even when nothing was removed or the collection is null.
-            ProcessCollectionChanged();
+
+                // Raised even when nothing was removed or the collection is null.
+                ProcessCollectionChanged();
+            }
         }
         /// <summary>
         /// Adds the elements of the specified collection to the end of the ObservableCollectionEx(Of T).
@@ -96,10 +99,13 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
                 return;
             }
 
-            ((List<T>)Items).AddRange(collection);
+            lock (_threadsafelock)
+            {
+                ((List<T>)Items).AddRange(collection);
 
 
-            ProcessCollectionChanged();
+                ProcessCollectionChanged();
+            }
         }
 
 
