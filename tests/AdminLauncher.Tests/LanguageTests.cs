@@ -1,3 +1,5 @@
+using System;
+using System.Configuration;
 using System.Collections.Generic;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
@@ -33,11 +35,45 @@ namespace AdminLauncher.Tests
             Assert.Equal(LanguageCode.de, entry.Value);
         }
 
+        private sealed class OtherEventArgs : EventArgs
+        {
+        }
+
+        private void OnOther(object sender, OtherEventArgs e)
+        {
+        }
+
+        private void OnLocale(object sender, LocaleChangedEventArgs e)
+        {
+        }
+
+        [Fact]
+        public void AWeakHandlerIsRemovedPastOnesMadeForOtherEventArguments()
+        {
+            EventHandler<OtherEventArgs> other = OnOther;
+            EventHandler<LocaleChangedEventArgs> locale = OnLocale;
+            other.MakeWeak(eh => { });
+            var weak = locale.MakeWeak(eh => { });
+            EventHandler<LocaleChangedEventArgs> found = null;
+
+            Assert.True(locale.TryRemove(eh => found = eh));
+            Assert.Same(weak, found);
+            Assert.True(other.TryRemove(null));
+        }
+
         [Fact]
         public void TheChosenLanguageIsSavedInTheConfig()
         {
             try
             {
+                LanguageHelper.SaveUiLanguage(LanguageCode.de);
+                Assert.Equal(LanguageCode.de, LanguageHelper.ReadUiLanguage());
+
+                // A config without the entry, as on a first run, falls back and gets the entry.
+                var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                config.AppSettings.Settings.Remove("UiLanguage");
+                config.Save();
+                LanguageHelper.ReadUiLanguage();
                 LanguageHelper.SaveUiLanguage(LanguageCode.de);
                 Assert.Equal(LanguageCode.de, LanguageHelper.ReadUiLanguage());
             }

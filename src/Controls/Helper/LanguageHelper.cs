@@ -114,9 +114,15 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
         public static void SaveUiLanguage(LanguageCode lc)
         {
             var cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            // Throws NullReferenceException if the config has no UiLanguage entry; the key must
-            // already be present.
-            cfg.AppSettings.Settings["UiLanguage"].Value = lc.ToString();
+            // A config without the UiLanguage entry gets it added.
+            if (cfg.AppSettings.Settings["UiLanguage"] == null)
+            {
+                cfg.AppSettings.Settings.Add("UiLanguage", lc.ToString());
+            }
+            else
+            {
+                cfg.AppSettings.Settings["UiLanguage"].Value = lc.ToString();
+            }
             cfg.Save();
 
             // Without the refresh, later ConfigurationManager.AppSettings reads in this process
@@ -134,7 +140,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
 
             // Enum.TryParse also accepts numeric strings, so a stored "3" gives whatever
             // LanguageCode has that value.
-            if (Enum.TryParse(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["UiLanguage"].Value, out lc))
+            if (Enum.TryParse(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["UiLanguage"]?.Value, out lc))
             {
                 return lc;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
 {
@@ -106,9 +107,9 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
                 throw new ArgumentException("Only instance methods are supported.", nameof(eventHandler));
             }
 
-            // Matches by target alone, so only the first registration for that object is removed,
-            // whichever handler or event it was made for.
-            foreach (IWeakEventHandler<TE> weh in Events)
+            // Matches by target and event arguments, so only the first registration for that object
+            // is removed, whichever handler or event with these arguments it was made for.
+            foreach (var weh in Events.OfType<IWeakEventHandler<TE>>())
             {
                 var target = weh.Target;
 
