@@ -54,8 +54,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 
 				_serverState = value;
 
-				// The derived flags read ServerState, so they are raised here; setting Error alone
-				// raises nothing.
+				// The derived flags read ServerState, so they are raised here.
 				RaisePropertyChanged(nameof(ServerState));
 				RaisePropertyChanged(nameof(IsInitState));
 				RaisePropertyChanged(nameof(ServerStateInfo));
@@ -64,7 +63,20 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 			}
 		}
 
-		public string Error { get; set; }
+		private string _error;
+		public string Error
+		{
+			get => this._error;
+			set
+			{
+				// IsInitState and HasError also read Error.
+				if (Set(ref _error, value))
+				{
+					RaisePropertyChanged(nameof(IsInitState));
+					RaisePropertyChanged(nameof(HasError));
+				}
+			}
+		}
 
 		public string ServerStateInfo
 		{

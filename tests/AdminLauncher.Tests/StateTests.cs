@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
 using Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels;
 using Xunit;
@@ -24,12 +25,16 @@ namespace AdminLauncher.Tests
         public void ServerInfoIsInitUntilReadAndAnErrorTextMakesItAnError()
         {
             var serverInfo = new ServerInfoViewModel();
+            var changed = new List<string>();
+            serverInfo.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             Assert.True(serverInfo.IsInitState);
             Assert.False(serverInfo.HasError);
 
             serverInfo.Error = "failed";
             Assert.False(serverInfo.IsInitState);
             Assert.True(serverInfo.HasError);
+            Assert.Contains(nameof(ServerInfoViewModel.IsInitState), changed);
+            Assert.Contains(nameof(ServerInfoViewModel.HasError), changed);
 
             serverInfo.Error = null;
             serverInfo.ServerState = MmsProgress.Error;
