@@ -9,9 +9,11 @@ using System.Threading.Tasks;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messaging;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messages;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Resources;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Services;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Utilities.Trace;
 
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 {
@@ -65,7 +67,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 			}
 		}
 
-		private ServerInfoViewModel _addEditServerInfoViewModel;
+		private ServerInfoViewModel _addEditServerInfoViewModel = new ServerInfoViewModel();
 		public ServerInfoViewModel AddEditServerInfoViewModel
 		{
 			get => _addEditServerInfoViewModel;
@@ -81,11 +83,11 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 		}
 
 		/// <summary>
-		/// In edit mode only attribute errors count; when adding, the server must also have been
-		/// read (not in init state) and no server or list error may be recorded.
+		/// In edit mode attribute and list errors count; when adding, the server must also have been
+		/// read (not in init state) and no server error may be recorded.
 		/// </summary>
 		public bool ModelIsValid =>
-			(IsInEditMode && !HasModelPropertyError) || (!IsInEditMode && !AddEditServerInfoViewModel.IsInitState
+			(IsInEditMode && !HasModelPropertyError && !this.HasErrors) || (!IsInEditMode && !AddEditServerInfoViewModel.IsInitState
 			&& !HasModelPropertyError && !AddEditServerInfoViewModel.HasError && !this.HasErrors);
 
 		public AddEditServerWindowViewModel()
@@ -97,6 +99,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 		{
 			this._addEditServerInfoViewModel = new ServerInfoViewModel();
 			this._serverInfoService = serverInfoService;
+			// The version check needs no server connection.
+			this._adminClientService = new AdminClientService(new WcfFactory(), new Log());
 		}
 
 		/// <summary>
@@ -211,10 +215,9 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 			}
 
 			List<string> serverHostList = inputServerList.Select(s => s.ServerName).ToList();
-			// The add-mode check is case-sensitive; in edit mode the rename test ignores case, but
-			// the membership test does not.
-			if ((!IsInEditMode && serverHostList.Contains(NewServerName)) ||
-                (IsInEditMode && (!_oldServerName.Equals(NewServerName, System.StringComparison.OrdinalIgnoreCase)) && serverHostList.Contains(NewServerName)))
+			// Host names are compared ignoring case.
+			if ((!IsInEditMode && serverHostList.Contains(NewServerName, StringComparer.OrdinalIgnoreCase)) ||
+                (IsInEditMode && (!_oldServerName.Equals(NewServerName, System.StringComparison.OrdinalIgnoreCase)) && serverHostList.Contains(NewServerName, StringComparer.OrdinalIgnoreCase)))
 			{
 				AddValidationError(nameof(NewServerName), ResHelper<Res>.Get("LauncherView.ServerHostIsAlreadyInList"));
 			}

@@ -1,11 +1,14 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Dalnolio.AntiVirus.Business.AdminLauncher;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messages;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messaging;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Resources;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Services;
 using Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels;
 using Unity;
 using Unity.Resolution;
@@ -73,6 +76,13 @@ namespace AdminLauncher.Tests
                 viewModel.NewServerName = "";
                 Assert.NotEmpty(NameErrors(viewModel));
                 Assert.False(((ICommand)viewModel.AddValidServerCommand).CanExecute(null));
+
+                // A null entry means add mode too.
+                var withoutEntry = new AddEditServerWindowViewModel(launcher.Resolve<IServerInfoService>(), launcher.Resolve<IAdminClientService>(), null);
+                withoutEntry.NewServerName = "down";
+                withoutEntry.Validate(null);
+                Assert.Equal(new[] { ResHelper<Res>.Get("LauncherView.NoConnectionToServer") }, NameErrors(withoutEntry));
+                Assert.False(withoutEntry.ModelIsValid);
             }
         }
 
@@ -95,6 +105,23 @@ namespace AdminLauncher.Tests
                 viewModel.NewServerName = "srv2";
                 viewModel.Validate(null);
                 Assert.Contains(ResHelper<Res>.Get("LauncherView.ServerHostIsAlreadyInList"), NameErrors(viewModel));
+                Assert.False(viewModel.ModelIsValid);
+            }
+        }
+
+        [Fact]
+        public void TheServiceOnlyConstructorChecksTheVersionOfAReachableServer()
+        {
+            using (var launcher = new Launcher())
+            {
+                launcher.Server.AdminUpdateVersion = "3.0.0.0";
+                var viewModel = new AddEditServerWindowViewModel(launcher.Resolve<IServerInfoService>()) { NewServerName = "srv2" };
+
+                viewModel.Validate(null);
+
+                Assert.Equal(new[] { string.Format(CultureInfo.InvariantCulture, ResHelper<Res>.Get("LauncherView.UnsupportedAdminClientVersionErrorMessage"),
+                    "3.0.0.0", AppConfiguration.MinSupportedAdminClientVersion) }, NameErrors(viewModel));
+                Assert.False(viewModel.ModelIsValid);
             }
         }
     }
