@@ -81,6 +81,7 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
 
                 if (buffer.Count < b.Count)
                 {
+                    bufferManager.ReturnBuffer(b.Array ?? Array.Empty<byte>());
                     return buffer;
                 }
                 else
@@ -113,8 +114,6 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
             var bufferedArray = bufferManager.TakeBuffer(compressedBytes.Length + messageOffset);
             Array.Copy(compressedBytes, 0, bufferedArray, messageOffset, compressedBytes.Length);
 
-            bufferManager.ReturnBuffer(buffer.Array ?? Array.Empty<byte>());
-
             var byteArray = new ArraySegment<byte>(bufferedArray, messageOffset, compressedBytes.Length);
             return byteArray;
         }
@@ -124,7 +123,7 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
             byte[] decompressedBytes;
             using (var memoryStream = new MemoryStream())
             {
-                var memStream = new MemoryStream(buffer.Array ?? Array.Empty<byte>(), buffer.Offset, buffer.Count - buffer.Offset);
+                var memStream = new MemoryStream(buffer.Array ?? Array.Empty<byte>(), buffer.Offset, buffer.Count);
                 var newBuff = bufferManager.TakeBuffer(1024);
                 using (var gZipStream = new GZipStream(memStream, CompressionMode.Decompress, false))
                 {
