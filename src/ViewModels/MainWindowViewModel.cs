@@ -41,6 +41,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
         /// </summary>
         private readonly object _locker = new object();
 
+        private readonly object _probeLocker = new object();
+
         private ObservableCollectionEx<ServerInfoViewModel> _serverInfos;
         public AsyncRelayCommand<ServerInfoViewModel> LaunchAdminClientCommand { get; private set; }
 
@@ -149,13 +151,16 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
             {
                 // Matching uses the default string equality, which is case-sensitive, so only an
                 // entry with exactly this name is removed; with no match, nothing is removed or
-                // written.
-                var viewModel = ServerInfos.FirstOrDefault(n => n.ServerName.Equals(serverName));
-
-                if (viewModel != null)
+                // written. The lock keeps probes from replacing entries meanwhile.
+                lock (_locker)
                 {
-                    ServerInfos.Remove(viewModel);
-                    WriteServerInfos();
+                    var viewModel = ServerInfos.FirstOrDefault(n => n.ServerName.Equals(serverName));
+
+                    if (viewModel != null)
+                    {
+                        ServerInfos.Remove(viewModel);
+                        WriteServerInfos();
+                    }
                 }
             }
         }
@@ -196,15 +201,19 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
                 serverInfoViewModel.ServerState = MmsProgress.Unknown;
                 await Task.Run(() =>
                 {
-                    // The probe itself runs inside the lock, so probes for different servers run
-                    // one after another even though they are started together.
-                    lock (_locker)
+                    // Probes run one after another under their own lock, because a retried call
+                    // goes to the channel that WcfFactory registered last; the lock shared with the
+                    // view is held only for the replacement, so the view is not blocked meanwhile.
+                    lock (_probeLocker)
                     {
                         var userServerInfo = _mapper.Map<UserServerInfo>(serverInfoViewModel);
                         var tmpHost = _serverInfoService.ReadServerInfo(userServerInfo);
                         // The probed result replaces the entry with the same name (ordinal match);
                         // the edited view model passed in is not itself kept in the list.
-                        ServerInfos.ReplaceItem(n => n.ServerName.Equals(serverInfoViewModel.ServerName, StringComparison.Ordinal), tmpHost, true);
+                        lock (_locker)
+                        {
+                            ServerInfos.ReplaceItem(n => n.ServerName.Equals(serverInfoViewModel.ServerName, StringComparison.Ordinal), tmpHost, true);
+                        }
 
                         // CanExecute depends on IsConnectedSuccessFully of the replaced entry, so
                         // launch buttons are re-evaluated after each probe.
@@ -389,10 +398,13 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
         private bool LaunchAdminClientCanExecute(ServerInfoViewModel infoViewModel)
         {
             // SingleOrDefault throws if two saved entries share a name, so names are expected to
-            // be unique.
-            var selectedServerInfo = ServerInfos.SingleOrDefault(s => s.ServerName.Equals(infoViewModel.ServerName, StringComparison.Ordinal));
+            // be unique. The lock keeps probes from replacing entries meanwhile.
+            lock (_locker)
+            {
+                var selectedServerInfo = ServerInfos.SingleOrDefault(s => s.ServerName.Equals(infoViewModel.ServerName, StringComparison.Ordinal));
 
-            return selectedServerInfo != null && selectedServerInfo.IsConnectedSuccessFully;
+                return selectedServerInfo != null && selectedServerInfo.IsConnectedSuccessFully;
+            }
         }
 
         private bool DownloadAdminClient(ServerInfo selectedHost)
