@@ -4,6 +4,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
+    using Dalnolio.AntiVirus.Business.AdminLauncher.Constants;
 
     public class PortTextbox : TextBox
     {
@@ -37,9 +38,9 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls
             // "70000" becomes "65535".
             var newCaret = -1;
 
-            if (port < 0)
+            if (port < MinPort)
             {
-                port = 0;
+                port = MinPort;
                 newCaret = 1;
             }
             else if (port >= MaxPort)
@@ -69,8 +70,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls
 
             if (string.IsNullOrWhiteSpace(Text))
             {
-                // An empty box is filled with 7182 when focus leaves.
-                Text = 7182.ToString(CultureInfo.InvariantCulture);
+                // An empty box is filled with the default port when focus leaves.
+                Text = MmsConstants.DefaultAdminPort.ToString(CultureInfo.InvariantCulture);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
+using Dalnolio.AntiVirus.Business.AdminLauncher.Constants;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models;
@@ -131,8 +132,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Services
 			try
 			{
 				string serverPortArg = string.Empty;
-				// The port is appended only when it differs from 7182, e.g. "host:8000".
-				if(serverPort != 7182)
+				// The port is appended only when it differs from the default, e.g. "host:8000".
+				if(serverPort != MmsConstants.DefaultAdminPort)
 				{
 					serverPortArg = ":" + serverPort;
 				}

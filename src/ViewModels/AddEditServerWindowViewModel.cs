@@ -6,6 +6,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Constants;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Messaging;
@@ -54,7 +55,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 		{
 			get; private set;
 		}
-		public int Port { get; set; } = 7182;
+		public int Port { get; set; } = MmsConstants.DefaultAdminPort;
 
 		[StringLength(48)]
 		public string NewServerAlias

@@ -417,7 +417,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
                 // IsDownloading is set through the UI dispatcher because this method runs on a
                 // worker thread.
                 UiThreadDispatcher.Invoke(() => IsDownloading = true);
-                string path = _adminClientService.DownloadAdminClient(selectedHost, "Settings");
+                string path = _adminClientService.DownloadAdminClient(selectedHost, AppConfiguration.AdminClientDownloadExcludeDirectoryPath);
                 UiThreadDispatcher.Invoke(() => IsDownloading = false);
 
                 _log.Info(@"Download Admin " + path + @" success!");

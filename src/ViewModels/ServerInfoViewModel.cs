@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Constants;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure;
 using Dalnolio.AntiVirus.Business.AdminLauncher.Models.Remote;
@@ -137,6 +138,6 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 			get => this.ServerState == MmsProgress.Finished;
 		}
 
-		public int ServerPort { get; set; } = 7182;
+		public int ServerPort { get; set; } = MmsConstants.DefaultAdminPort;
 	}
 }

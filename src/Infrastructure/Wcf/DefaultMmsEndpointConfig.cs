@@ -5,6 +5,7 @@ using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using System.ServiceModel.Security;
+using Dalnolio.AntiVirus.Business.AdminLauncher.Constants;
 using Binding = System.ServiceModel.Channels.Binding;
 
 namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf;
@@ -54,10 +55,9 @@ public class DefaultMmsEndpointConfig : IEndpointConfig
 
     private static Uri GetHostUri(ChannelEndpointElement channelEndpointElement, string hostNameOrAddress, int port)
     {
-        const int portChild = 7182;
         if (port == -1)
         {
-            port = portChild;
+            port = MmsConstants.DefaultAdminPort;
         }
 
         return new UriBuilder(channelEndpointElement.Address.AbsoluteUri) { Host = hostNameOrAddress, Port = port }.Uri;
