@@ -26,8 +26,7 @@ public class DefaultMmsEndpointConfig : IEndpointConfig
     public Binding CreateBinding(bool streamed = false, double sendReceiveTimeoutInMinutes = 5)
     {
         // net.tcp - client is connecting
-        var binding = new SecureTcpBinding(streamed, TimeSpan.FromMinutes(sendReceiveTimeoutInMinutes));
-        return binding;
+        return new SecureTcpBinding(streamed, TimeSpan.FromMinutes(sendReceiveTimeoutInMinutes));
     }
 
     public EndpointAddress CreateEndpointAddressWithEndpointElementAsTemplate(string serviceHostNameOrIp, string endpointElementName, int port)

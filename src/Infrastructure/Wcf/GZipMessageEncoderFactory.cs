@@ -56,9 +56,9 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
         {
             if (buffer.Array != null && buffer.Count > 2 && (buffer.Array[buffer.Offset] == MagicZip[0] && buffer.Array[buffer.Offset + 1] == MagicZip[1] && buffer.Array[buffer.Offset + 2] == MagicZip[2]))
             {
-                var buffer2 = DecompressBuffer(buffer, bufferManager);
+                var decompressedBuffer = DecompressBuffer(buffer, bufferManager);
 
-                var message = _innerEncoder.ReadMessage(buffer2, bufferManager, contentType);
+                var message = _innerEncoder.ReadMessage(decompressedBuffer, bufferManager, contentType);
                 message.Properties.Encoder = this;
                 return message;
             }
@@ -73,24 +73,24 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
 
         public override ArraySegment<byte> WriteMessage(Message message, int maxMessageSize, BufferManager bufferManager, int messageOffset)
         {
-            var b = _innerEncoder.WriteMessage(message, maxMessageSize, bufferManager, messageOffset);
+            var buffer = _innerEncoder.WriteMessage(message, maxMessageSize, bufferManager, messageOffset);
 
-            if (b.Count > 1000)
+            if (buffer.Count > 1000)
             {
-                var buffer = CompressBuffer(b, bufferManager, messageOffset);
+                var compressedBuffer = CompressBuffer(buffer, bufferManager, messageOffset);
 
-                if (buffer.Count < b.Count)
+                if (compressedBuffer.Count < buffer.Count)
                 {
-                    bufferManager.ReturnBuffer(b.Array ?? Array.Empty<byte>());
-                    return buffer;
+                    bufferManager.ReturnBuffer(buffer.Array ?? Array.Empty<byte>());
+                    return compressedBuffer;
                 }
                 else
                 {
-                    bufferManager.ReturnBuffer(buffer.Array ?? Array.Empty<byte>());
+                    bufferManager.ReturnBuffer(compressedBuffer.Array ?? Array.Empty<byte>());
                 }
             }
 
-            return b;
+            return buffer;
         }
 
         public override void WriteMessage(Message message, Stream stream)
@@ -114,8 +114,7 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
             var bufferedArray = bufferManager.TakeBuffer(compressedBytes.Length + messageOffset);
             Array.Copy(compressedBytes, 0, bufferedArray, messageOffset, compressedBytes.Length);
 
-            var byteArray = new ArraySegment<byte>(bufferedArray, messageOffset, compressedBytes.Length);
-            return byteArray;
+            return new ArraySegment<byte>(bufferedArray, messageOffset, compressedBytes.Length);
         }
 
         private static ArraySegment<byte> DecompressBuffer(ArraySegment<byte> buffer, BufferManager bufferManager)
@@ -142,9 +141,9 @@ public sealed class GZipMessageEncoderFactory : MessageEncoderFactory
             Array.Copy(buffer.Array ?? Array.Empty<byte>(), 0, bufferedArray, 0, buffer.Offset);
             Array.Copy(decompressedBytes, 0, bufferedArray, buffer.Offset, decompressedBytes.Length);
 
-            var byteArray = new ArraySegment<byte>(bufferedArray, buffer.Offset, decompressedBytes.Length);
+            var decompressedBuffer = new ArraySegment<byte>(bufferedArray, buffer.Offset, decompressedBytes.Length);
             bufferManager.ReturnBuffer(buffer.Array ?? Array.Empty<byte>());
-            return byteArray;
+            return decompressedBuffer;
         }
 
     }

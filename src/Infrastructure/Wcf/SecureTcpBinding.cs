@@ -51,12 +51,12 @@ public class SecureTcpBinding : CustomBinding
         if (!streamed)
         {
             // zip encoding for large responses
-            MessageEncodingBindingElement? mebe = elements.Find<BinaryMessageEncodingBindingElement>();
-            if (mebe != null)
+            MessageEncodingBindingElement? binaryEncodingElement = elements.Find<BinaryMessageEncodingBindingElement>();
+            if (binaryEncodingElement != null)
             {
-                int index = elements.IndexOf(mebe);
-                elements.Remove(mebe);
-                elements.Insert(index, new GZipMessageEncodingBindingElement(mebe));
+                int index = elements.IndexOf(binaryEncodingElement);
+                elements.Remove(binaryEncodingElement);
+                elements.Insert(index, new GZipMessageEncodingBindingElement(binaryEncodingElement));
             }
 
 

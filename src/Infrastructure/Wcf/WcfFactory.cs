@@ -8,7 +8,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf
 
     /// <summary>
     /// Builds client proxies for a contract. The endpoint element name is the contract type name
-    /// plus "_Endpoint", e.g. IScanService gives "IScanService_Endpoint".
+    /// plus "_Endpoint", e.g. MmsServiceAdmin gives "MmsServiceAdmin_Endpoint".
     /// </summary>
     public class WcfFactory
     {
@@ -36,7 +36,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf
         {
             // Resolves the channel-creating delegate registered by RegisterWcfClient and opens a
             // channel to the given host and port.
-            var endpointAddress = _unityContainer.Resolve<Func<EndpointAddress, TContract>>().Invoke(
+            var channel = _unityContainer.Resolve<Func<EndpointAddress, TContract>>().Invoke(
                     _endpointConfig.CreateEndpointAddressWithEndpointElementAsTemplate(
                     serviceHostNameOrIp,
                     typeof(TContract).Name + "_Endpoint",
@@ -58,7 +58,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Infrastructure.Wcf
 
             // Callers get an interface proxy, so every call passes through WcfProxyInterceptor.
             // TContract must be an interface.
-            return Intercept.ThroughProxy(endpointAddress, interceptorHost, new[] { interceptor });
+            return Intercept.ThroughProxy(channel, interceptorHost, new[] { interceptor });
         }
     }
 }
