@@ -22,7 +22,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Settings
             return new Rectangle(pos.Left, pos.Top, (maximized ? -1 : 1)*(pos.Right - pos.Left), pos.Bottom - pos.Top);
         }
 
-        public static void Relocate(IntPtr windowHandle, Rectangle positon)
+        public static void Relocate(IntPtr windowHandle, Rectangle position)
         {
             Windowplacement wp = new Windowplacement();
             wp.Length = Marshal.SizeOf(typeof(Windowplacement));
@@ -33,11 +33,11 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Settings
             wp.ShowCmd = ShowWindowCommands.Restore;
             // Clears any placement flags read back from the window so they are not reapplied.
             wp.Flags = 0;
-            wp.NormalPosition.Top = positon.Top;
-            wp.NormalPosition.Left = positon.Left;
+            wp.NormalPosition.Top = position.Top;
+            wp.NormalPosition.Left = position.Left;
 
-            int width = positon.Width;
-            int height = positon.Height;
+            int width = position.Width;
+            int height = position.Height;
 
             // A zero width or height means no usable saved size, so the current size is kept and
             // only the position moves.

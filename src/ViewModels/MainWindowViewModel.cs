@@ -138,11 +138,11 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
                 return;
             }
 
-            var userInput = string.Format(CultureInfo.InvariantCulture,
+            var question = string.Format(CultureInfo.InvariantCulture,
                     ResHelper<Res>.Get("LauncherView.DeleteMessage"), serverName);
 
             var messageResult = await Messenger.Default.SendAsync<MessageResult>(new TextMessage(
-                                                                                     userInput,
+                                                                                     question,
                                                                                      ResHelper<Res>.Get("LauncherView.DeleteEntry"),
                                                                                      MessageButton.YesNo,
                                                                                      MessageBoxImage.Question)).ConfigureAwait(true);
@@ -207,12 +207,12 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
                     lock (_probeLocker)
                     {
                         var userServerInfo = _mapper.Map<UserServerInfo>(serverInfoViewModel);
-                        var tmpHost = _serverInfoService.ReadServerInfo(userServerInfo);
+                        var probedServerInfo = _serverInfoService.ReadServerInfo(userServerInfo);
                         // The probed result replaces the entry with the same name (ordinal match);
                         // the edited view model passed in is not itself kept in the list.
                         lock (_locker)
                         {
-                            ServerInfos.ReplaceItem(n => n.ServerName.Equals(serverInfoViewModel.ServerName, StringComparison.Ordinal), tmpHost, true);
+                            ServerInfos.ReplaceItem(n => n.ServerName.Equals(serverInfoViewModel.ServerName, StringComparison.Ordinal), probedServerInfo, true);
                         }
 
                         // CanExecute depends on IsConnectedSuccessFully of the replaced entry, so
@@ -337,7 +337,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 
                         ResHelper<Res>.ChangeLocale(uiLanguage);
 
-                        LanguageHelper.SetHelpProvider((value.Value));
+                        LanguageHelper.SetHelpProvider(code);
                         LanguageHelper.SaveUiLanguage(code);
                     }
                 }
@@ -409,8 +409,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 
         private bool DownloadAdminClient(ServerInfo selectedHost)
         {
-            var notDownloadedMsg = string.Format(CultureInfo.InvariantCulture,
-                ResHelper<Res>.Get("LauncherView.DownloadError"));
+            var notDownloadedMsg = ResHelper<Res>.Get("LauncherView.DownloadError");
 
             try
             {

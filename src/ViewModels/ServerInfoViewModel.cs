@@ -32,8 +32,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 				{
 					// Keeps the text before the first "(", e.g. "4.2.1 (64bit)" gives "4.2.1 ";
 					// the trailing space stays.
-					var s = this.InternalServerVersion.Split(new[] { "(" }, StringSplitOptions.RemoveEmptyEntries);
-					serverVersion = s[0];
+					var parts = this.InternalServerVersion.Split(new[] { "(" }, StringSplitOptions.RemoveEmptyEntries);
+					serverVersion = parts[0];
 				}
 
 				return serverVersion;

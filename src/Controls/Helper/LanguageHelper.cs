@@ -46,8 +46,8 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
             {
                 try
                 {
-                    ResourceSet s = manager.GetResourceSet(CultureInfo.GetCultureInfo(NormalizeLanguageCode(lc)), true, false);
-                    if (s != null)
+                    ResourceSet resourceSet = manager.GetResourceSet(CultureInfo.GetCultureInfo(NormalizeLanguageCode(lc)), true, false);
+                    if (resourceSet != null)
                     {
                         _langs.Add(lc);
                     }
@@ -161,9 +161,7 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.Controls.Helper
                 return lc;
             }
 
-            lc = LanguageCode.en;
-
-            return lc;
+            return LanguageCode.en;
         }
 
         private static string NormalizeCultureInfoToLanguageCode(CultureInfo ci)
