@@ -98,7 +98,6 @@ namespace Dalnolio.AntiVirus.Business.AdminLauncher.ViewModels
 
 		public AddEditServerWindowViewModel(IServerInfoService serverInfoService) : this()
 		{
-			this._addEditServerInfoViewModel = new ServerInfoViewModel();
 			this._serverInfoService = serverInfoService;
 			// The version check needs no server connection.
 			this._adminClientService = new AdminClientService(new WcfFactory(), new Log());
